@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class GUI_EngineSwitch : MonoBehaviour
+{
+	public int engineIndex = 1;
+	public GUI_EngineSwitch()
+	{
+	}
+	
+	private void OnSwitch (bool value)
+	{
+		// engineIndex must be a valid index into goEngineManager.
+		Level.ActiveLevel.ActiveAircraft.goEngineManager[engineIndex].FireEngine();
+	}
+}
