@@ -1,0 +1,70 @@
+using UnityEngine;
+
+/// <summary>
+/// Base aircraft. While playing, speed follows engine power against drag, where drag is
+/// CoefficienteAerodinamica times speed squared; the aircraft flies along +z.
+/// </summary>
+public class Aircraft : MonoBehaviour
+{
+	public float MaxPower = 200f;
+	public float MaxSpeed = 100f;
+	public float StallSpeed;
+	public float CoefficienteAerodinamica;
+	public float SpeedFactorH = 1f;
+	public float SpeedFactorV = 1f;
+	public float Flaps;
+	public float WingsAngle;
+	public eGearState WingsState = eGearState.UP;
+	public bool AileronRudder;
+
+	/// <summary>
+	/// Throttle, 0 to 1.
+	/// </summary>
+	public float Power = 1f;
+	public float Speed;
+
+	public GameObject goAudioFlaps;
+	public GameObject goAileronLeft;
+	public GameObject goAileronRight;
+	public EngineManager[] goEngineManager = new EngineManager[0];
+
+	protected virtual void Awake()
+	{
+		// Stall speed and drag come from the flap setting from the start.
+		SetFlaps(Flaps);
+	}
+
+	public virtual void SetFlaps(float Value)
+	{
+		Flaps = Value;
+	}
+
+	public void SetWings(float angle)
+	{
+		WingsAngle = angle;
+	}
+
+	public virtual void AnimWingsDown()
+	{
+	}
+
+	public virtual void AnimWingsUp()
+	{
+	}
+
+	protected virtual void FixedUpdate()
+	{
+		if (Master.GameState != eGameState.PLAYING || Master.Replay)
+			return;
+
+		// Broken engines give no power; an aircraft without engine managers has full power.
+		int running = 0;
+		foreach (EngineManager engine in goEngineManager)
+			if (engine.Running)
+				running++;
+		float power = Power * MaxPower * (goEngineManager.Length == 0 ? 1f : (float)running / goEngineManager.Length);
+
+		Speed = Mathf.Max(0f, Speed + (power - CoefficienteAerodinamica * Speed * Speed) * Time.deltaTime);
+		transform.position += Vector3.forward * Speed * Time.deltaTime;
+	}
+}

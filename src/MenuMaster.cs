@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using System.Linq;
+
+/// <summary>
+/// Switches between the MenuView children of this object, one active at a time.
+/// </summary>
+public class MenuMaster : MonoBehaviour
+{
+	public static MenuMaster instance;
+	public string StartView = string.Empty;
+	public MenuView ActiveMenuView;
+
+	/// <summary>
+	/// The view shown before the active one; reloading the active view keeps it.
+	/// </summary>
+	string previousView = string.Empty;
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	protected virtual void Start()
+	{
+		if (!string.IsNullOrEmpty(StartView))
+			LoadView(StartView);
+	}
+
+	public void LoadView(string name)
+	{
+		MenuView view = GetComponentsInChildren<MenuView>(true).First(v => v.name == name);
+		if (ActiveMenuView != null)
+		{
+			if (ActiveMenuView != view)
+				previousView = ActiveMenuView.name;
+			ActiveMenuView.CloseView();
+		}
+		ActiveMenuView = view;
+		view.InitView();
+	}
+
+	public void Back()
+	{
+		LoadView(previousView);
+	}
+
+	public static void PlaySceneLevel(string scene)
+	{
+		MenuUtils.StartActivityIndicator();
+		SceneManager.LoadScene(scene);
+	}
+}

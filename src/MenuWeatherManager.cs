@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public enum WeatherCondition { Clear, Cloudy, Rain, Fog }
+
+/// <summary>
+/// Shows the weather of the coming flight.
+/// </summary>
+public class MenuWeatherManager : MonoBehaviour
+{
+	public UILabel LblWeather;
+	public WeatherCondition Condition;
+	static readonly System.Random random = new System.Random();
+
+	public void initRandom(bool animate)
+	{
+		initFromWeatherCondition((WeatherCondition)random.Next(4), animate);
+	}
+
+	public void initFromWeatherCondition(WeatherCondition weather, bool animate)
+	{
+		Condition = weather;
+		LblWeather.text = Localization.Get("weather_" + weather);
+	}
+}

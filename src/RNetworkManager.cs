@@ -1,0 +1,213 @@
+using UnityEngine;
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+/// <summary>
+/// Remote control of a game by a second device. The server answers discovery (UDP) and takes one
+/// remote (TCP) on Port; the client finds it by asking DiscoveryAddress, connects and sends its
+/// commands one line each, which the server carries out on its own views.
+/// </summary>
+public class RNetworkManager : MonoBehaviour
+{
+	public static RNetworkManager instance;
+	public static int Port = 25001;
+	/// <summary>
+	/// Where the client asks for servers: the local network's broadcast unless set.
+	/// </summary>
+	public static string DiscoveryAddress = IPAddress.Broadcast.ToString();
+
+	public string ServerIP = string.Empty;
+	public string clientIP = string.Empty;
+
+	const string Discover = "RDISCOVER";
+	const string Answer = "RSERVER";
+	TcpListener listener;
+	UdpClient discovery;
+	TcpClient remote;
+	TcpClient connection;
+	StreamWriter writer;
+	volatile bool searching;
+	readonly ConcurrentQueue<Action> mainThread = new ConcurrentQueue<Action>();
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	void Update()
+	{
+		Action action;
+		while (mainThread.TryDequeue(out action))
+			action();
+	}
+
+	public void RStartServer()
+	{
+		NetworkMain.IsServer = true;
+		listener = new TcpListener(IPAddress.Any, Port);
+		listener.Start();
+		discovery = new UdpClient(Port);
+		new Thread(AnswerDiscovery) { IsBackground = true }.Start(discovery);
+		new Thread(Serve) { IsBackground = true }.Start(listener);
+	}
+
+	void AnswerDiscovery(object udp)
+	{
+		UdpClient socket = (UdpClient)udp;
+		byte[] answer = Encoding.ASCII.GetBytes(Answer);
+		try
+		{
+			while (true)
+			{
+				IPEndPoint from = null;
+				if (Encoding.ASCII.GetString(socket.Receive(ref from)) == Discover)
+					socket.Send(answer, answer.Length, from);
+			}
+		}
+		catch (Exception)
+		{
+			// Closed by RCloseServer.
+		}
+	}
+
+	void Serve(object tcp)
+	{
+		TcpListener server = (TcpListener)tcp;
+		try
+		{
+			while (true)
+			{
+				TcpClient client = server.AcceptTcpClient();
+				remote = client;
+				string ip = ((IPEndPoint)client.Client.RemoteEndPoint).Address.ToString();
+				mainThread.Enqueue(() => { clientIP = ip; Master.RemoteControlled = true; });
+				try
+				{
+					StreamReader reader = new StreamReader(client.GetStream());
+					string line;
+					while ((line = reader.ReadLine()) != null)
+					{
+						string command = line;
+						mainThread.Enqueue(() => Execute(command));
+					}
+				}
+				catch (IOException)
+				{
+					// The remote went away.
+				}
+				mainThread.Enqueue(() => { clientIP = string.Empty; Master.RemoteControlled = false; });
+			}
+		}
+		catch (Exception)
+		{
+			// Closed by RCloseServer.
+		}
+	}
+
+	void Execute(string command)
+	{
+		MenuViewReplay replay = MenuMaster.instance.ActiveMenuView as MenuViewReplay;
+		switch (command)
+		{
+		case "ReplayBack": if (replay != null) replay.Back(); break;
+		case "ReplayRestart": if (replay != null) replay.Restart(); break;
+		case "ReplayPlayPause": if (replay != null) replay.PlayPause(); break;
+		case "ReplayView": if (replay != null) replay.View(); break;
+		case "LoadReplay": MenuMaster.instance.LoadView("Replay"); break;
+		case "LoadNetworkMenu":
+			Master.ActiveMenu = string.Empty;
+			MenuMaster.PlaySceneLevel("menu");
+			break;
+		}
+	}
+
+	public void RCloseServer()
+	{
+		NetworkMain.IsServer = false;
+		Master.RemoteControlled = false;
+		clientIP = string.Empty;
+		if (listener != null) listener.Stop();
+		if (discovery != null) discovery.Close();
+		if (remote != null) remote.Close();
+	}
+
+	public void RStartClient()
+	{
+		NetworkMain.IsClient = true;
+		ServerIP = string.Empty;
+		searching = true;
+		new Thread(Search) { IsBackground = true }.Start();
+	}
+
+	/// <summary>
+	/// Asks for a server once a second until one answers, then connects to it.
+	/// </summary>
+	void Search()
+	{
+		using (UdpClient udp = new UdpClient())
+		{
+			udp.EnableBroadcast = true;
+			udp.Client.ReceiveTimeout = 1000;
+			byte[] ask = Encoding.ASCII.GetBytes(Discover);
+			while (searching)
+			{
+				try
+				{
+					udp.Send(ask, ask.Length, DiscoveryAddress, Port);
+					IPEndPoint from = null;
+					if (Encoding.ASCII.GetString(udp.Receive(ref from)) != Answer)
+						continue;
+					TcpClient client = new TcpClient();
+					client.Connect(from.Address, Port);
+					connection = client;
+					writer = new StreamWriter(client.GetStream()) { AutoFlush = true };
+					string ip = from.Address.ToString();
+					mainThread.Enqueue(() => ServerIP = ip);
+					return;
+				}
+				catch (SocketException)
+				{
+					// No server yet.
+					Thread.Sleep(200);
+				}
+			}
+		}
+	}
+
+	public void RStopClient()
+	{
+		searching = false;
+		NetworkMain.IsClient = false;
+		ServerIP = string.Empty;
+		writer = null;
+		if (connection != null) connection.Close();
+	}
+
+	/// <summary>
+	/// Leaves remote control and goes back to the menu.
+	/// </summary>
+	public void EndClient()
+	{
+		RStopClient();
+		Master.ActiveMenu = string.Empty;
+		MenuMaster.PlaySceneLevel("menu");
+	}
+
+	void Send(string command)
+	{
+		if (writer != null)
+			writer.WriteLine(command);
+	}
+
+	public void ReplayBackServer() { Send("ReplayBack"); }
+	public void ReplayRestartServer() { Send("ReplayRestart"); }
+	public void ReplayPlayPauseServer() { Send("ReplayPlayPause"); }
+	public void ReplayViewServer() { Send("ReplayView"); }
+	public void LoadReplayServer() { Send("LoadReplay"); }
+	public void LoadNetworkMenuServer() { Send("LoadNetworkMenu"); }
+}
