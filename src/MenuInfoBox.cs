@@ -55,10 +55,10 @@ public class MenuInfoBox : MonoBehaviour
 	public void ShowMessage(string messageString, string detailString)
 	{
 		message.text = messageString;
+		targetUrl = string.Empty;
 		if (string.IsNullOrEmpty(detailString) || detailString.Contains("http://")) {
 			if (!string.IsNullOrEmpty(detailString)) {
-				// Once set, targetUrl stays set, so later messages' detail button still opens this
-				// link.
+				// The detail button opens this link until a later message replaces it.
 				targetUrl = detailString;
 				DetailButton.SetActive(true);
 			} else {

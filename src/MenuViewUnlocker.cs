@@ -32,5 +32,6 @@ public class MenuViewUnlocker : MenuView {
 
 	public void TestAd()
 	{
+		HeyzapAd.ShowTestSuite();
 	}
 }

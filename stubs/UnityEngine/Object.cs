@@ -23,7 +23,8 @@ namespace UnityEngine
 		{
 			if (Dead(o)) return;
 			var c = o as Component;
-			if (c == null) { ((GameObject)o).Remove(); return; }
+			if (o is GameObject) ((GameObject)o).Remove();
+			if (c == null) { o.destroyed = true; return; }
 			if (c.gameObject.activeInHierarchy && c is Behaviour && ((Behaviour)c).enabled && c.awoken) c.Call("OnDisable");
 			if (c.awoken) c.Call("OnDestroy");
 			c.destroyed = true;
@@ -286,6 +287,7 @@ namespace UnityEngine
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
+		public Transform Find(string name) { return children.FirstOrDefault(c => c.name == name); }
 
 		/// <summary>World position: the parent's position plus the local offset.</summary>
 		public Vector3 position
