@@ -42,6 +42,7 @@ public class Level : MonoBehaviour
 		Master.GameState = eGameState.PLAYING;
 		LevelTime = 0f;
 		Score = 0f;
+		PlayBox.AchievementsUnlocked.Clear();
 		BeginStep(0);
 	}
 
@@ -72,6 +73,7 @@ public class Level : MonoBehaviour
 	{
 		Master.GameState = eGameState.WIN;
 		PlayBox box = Master.SelectedPlayBox;
+		box.LoadRecord();
 		box.score = box.lowerIsBetter ? LevelTime : Score;
 
 		int stars = box.GetStars(box.score);

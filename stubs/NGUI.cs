@@ -18,7 +18,8 @@ public class UISprite : UIWidget { }
 public class UITexture : UIWidget { public Texture mainTexture; }
 public class UIPanel : MonoBehaviour { public float alpha = 1f; }
 public class UISlider : MonoBehaviour { public float value; }
-public class UIRoot : MonoBehaviour { }
+/// <summary>Scales the UI so that the screen is 2 units high, as NGUI's pixel-perfect root does.</summary>
+public class UIRoot : MonoBehaviour { void Awake() { transform.localScale = Vector3.one * (2f / Screen.height); } }
 public class UIScrollView : MonoBehaviour { public void ResetPosition() { } }
 
 public class UIButton : MonoBehaviour
