@@ -31,7 +31,7 @@ public class RNetworkManager : MonoBehaviour
 	TcpClient remote;
 	TcpClient connection;
 	StreamWriter writer;
-	volatile bool searching;
+	volatile Thread search;
 	readonly ConcurrentQueue<Action> mainThread = new ConcurrentQueue<Action>();
 
 	void Awake()
@@ -140,8 +140,8 @@ public class RNetworkManager : MonoBehaviour
 	{
 		NetworkMain.IsClient = true;
 		ServerIP = string.Empty;
-		searching = true;
-		new Thread(Search) { IsBackground = true }.Start();
+		search = new Thread(Search) { IsBackground = true };
+		search.Start();
 	}
 
 	/// <summary>
@@ -154,7 +154,7 @@ public class RNetworkManager : MonoBehaviour
 			udp.EnableBroadcast = true;
 			udp.Client.ReceiveTimeout = 1000;
 			byte[] ask = Encoding.ASCII.GetBytes(Discover);
-			while (searching)
+			while (search == Thread.CurrentThread)
 			{
 				try
 				{
@@ -181,7 +181,7 @@ public class RNetworkManager : MonoBehaviour
 
 	public void RStopClient()
 	{
-		searching = false;
+		search = null;
 		NetworkMain.IsClient = false;
 		ServerIP = string.Empty;
 		writer = null;
