@@ -118,10 +118,10 @@ public class RemoteTests : GameTest, IDisposable
 		v = Open<MenuViewPauseRemote>("PauseRemote");
 		Assert.True(v.GoRestart.isEnabled);
 		Master.Paused = true;
-		Input.acceleration = Vector3.one;
+		Input.acceleration = Vector3.up;
 		v.Calibrate();
 		Input.acceleration = Vector3.zero;
-		Assert.Equal(Vector3.one, Calibration);
+		Assert.Equal(Vector3.up, Calibration);
 		Assert.False(Master.Paused);
 		Click(v.GoRestart);
 		Assert.NotSame(level, Level.ActiveLevel);
