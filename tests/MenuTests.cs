@@ -84,6 +84,7 @@ public class MenuTests : GameTest
 		StoreBox a = Find<StoreBox>("Slot0"), b = Find<StoreBox>("Slot1"), r = Find<StoreBox>("Slot6");
 		Assert.Equal("Canyon|Fly the red canyons.|$0.99", a.LblTitle.text + "|" + a.LblDescription.text + "|" + a.LblPrice.text);
 		Assert.StartsWith("Rafale|Delta-wing", r.LblTitle.text + "|" + r.LblDescription.text);
+		Assert.Equal(64, r.TexIcon.mainTexture.width);
 		var ads = Find<UILabel>("LblAds");
 		Assert.True(ads.enabled);
 		MenuViewStore.ProductID = "Arc";
@@ -139,6 +140,7 @@ public class MenuTests : GameTest
 		var items = Find<MenuViewMoregames>("Moregames").grid.GetComponentsInChildren<MoreBox>();
 		Assert.Equal(new[] { "Rally Drive Lite", "Heli Rescue" }, items.Select(i => i.LblName.text));
 		Assert.Equal("Race on gravel and snow.", items[0].LblDescription.text);
+		Assert.All(items, i => Assert.NotNull(i.TexIcon.mainTexture));
 		Assert.Equal(new[] { 0f, -200f }, items.Select(i => i.transform.localPosition.y));
 		Click(items[1]);
 		Assert.Contains("OpenURL https://store.example/heli", Log);

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not this project's): preferences, resources, logging, application, screen, input, network and WWW.
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -31,7 +32,7 @@ namespace UnityEngine
 		public TextAsset(string text) { this.text = text; }
 	}
 
-	/// <summary>Text files from the game's Resources folder (copied to the output), and the prefabs the host registers.</summary>
+	/// <summary>Text files and images from the game's Resources folder (copied to the output), and the prefabs the host registers.</summary>
 	public static class Resources
 	{
 		static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
@@ -50,8 +51,12 @@ namespace UnityEngine
 			if (prefabs.TryGetValue(path, out prefab)) return prefab;
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
 			if (!Directory.Exists(dir)) return null;
-			string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault(f => f.EndsWith(".txt") || f.EndsWith(".csv"));
-			return file == null ? null : new TextAsset(File.ReadAllText(file));
+			string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault();
+			if (file == null) return null;
+			if (!file.EndsWith(".png")) return new TextAsset(File.ReadAllText(file));
+			// Images load at the size their PNG header gives, blank: nothing is drawn here.
+			byte[] png = File.ReadAllBytes(file);
+			return new Texture2D(BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20))) { name = path };
 		}
 
 		public static void UnloadUnusedAssets() { GC.Collect(); }
