@@ -138,8 +138,9 @@ public class RNetworkManager : MonoBehaviour
 
 	public void RStartClient()
 	{
+		// A connection left from an earlier visit is closed, so the server serves the new one.
+		RStopClient();
 		NetworkMain.IsClient = true;
-		ServerIP = string.Empty;
 		search = new Thread(Search) { IsBackground = true };
 		search.Start();
 	}

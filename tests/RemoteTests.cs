@@ -51,6 +51,12 @@ public class RemoteTests : GameTest, IDisposable
 		Assert.Equal("Remote", ActiveView.name);
 		Run(0.2f);
 		Assert.Equal("Home", ActiveView.name);
+		// a second visit while connected: the server serves the new connection
+		M.LoadView("Remote");
+		Wait(() => Net.ServerIP != "");
+		var m = M;
+		Net.LoadNetworkMenuServer();
+		Wait(() => M != m);
 	}
 
 	[Fact]
