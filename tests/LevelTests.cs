@@ -53,6 +53,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void Wings()
 	{
+		Master.Aircraft = "TORNADO";
 		EnterLevel("0202");
 		var a = (Aircraft_TORNADO)Air;
 		var snd = a.goAudioFlaps.GetComponent<AudioSource>();
@@ -258,6 +259,10 @@ public class LevelTests : GameTest
 		v = Win("0202");
 		Run(5);
 		Eq(("No new record. Gold medal.", "3/360"), (Text(v.challengerResultDesc), Text(v.totalStars)));
+		Master.Aircraft = "none";
+		Click(Find<UIButton>("Restart"));
+		F();
+		Eq(("scene2", "Aircraft_" + Master.Aircraft), (Application.loadedLevelName, Air.GetType().Name));
 		v = Win("0604");
 		Run(5);
 		Eq("Distance: 0.5 nm\nTime: 0.2 min\nScore: 300", Text(v.briefingText));
