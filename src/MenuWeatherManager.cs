@@ -8,7 +8,6 @@ public enum WeatherCondition { Clear, Cloudy, Rain, Fog }
 public class MenuWeatherManager : MonoBehaviour
 {
 	public UILabel LblWeather;
-	public WeatherCondition Condition;
 	static readonly System.Random random = new System.Random();
 
 	public void initRandom(bool animate)
@@ -18,7 +17,6 @@ public class MenuWeatherManager : MonoBehaviour
 
 	public void initFromWeatherCondition(WeatherCondition weather, bool animate)
 	{
-		Condition = weather;
 		LblWeather.text = Localization.Get("weather_" + weather);
 	}
 }

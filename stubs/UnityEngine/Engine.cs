@@ -46,7 +46,7 @@ namespace UnityEngine
 				}
 				Resume(false);
 				foreach (Camera cam in Live().OfType<Camera>())
-					if (cam.isActiveAndEnabled && cam.GetComponents<MonoBehaviour>().Any(m => m.enabled && m.HasMessage("OnRenderImage"))) cam.Render();
+					if (cam.isActiveAndEnabled && cam.ImageEffect() != null) cam.Render();
 				Resume(true);
 			}
 			finally
@@ -148,7 +148,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		internal bool HasMessage(string name) { return GetType().GetMethod(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null; }
 	}
 
 	public static class Time
@@ -172,7 +171,6 @@ namespace UnityEngine.SceneManagement
 		/// <summary>Told after the old scene's objects are gone, so the host can build the new scene's objects.</summary>
 		public static event Action<Scene, LoadSceneMode> sceneLoaded;
 		public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
-		public static Scene GetActiveScene() { return new Scene { name = Application.loadedLevelName }; }
 		internal static void OnLoaded(string name) { if (sceneLoaded != null) sceneLoaded(new Scene { name = name }, LoadSceneMode.Single); }
 	}
 }

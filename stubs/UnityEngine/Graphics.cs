@@ -50,8 +50,6 @@ namespace UnityEngine
 		public void DiscardContents() { }
 	}
 
-	public class Shader : Object { }
-
 	public class Material : Object
 	{
 		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
@@ -94,12 +92,17 @@ namespace UnityEngine
 		{
 			var frame = new RenderTexture(targetTexture != null ? targetTexture.width : Screen.width, targetTexture != null ? targetTexture.height : Screen.height);
 			for (int i = 0; i < frame.pixels.Length; i++) frame.pixels[i] = backgroundColor;
-			foreach (MonoBehaviour m in GetComponents<MonoBehaviour>().Where(m => m.enabled))
-			{
-				MethodInfo effect = m.GetType().GetMethod("OnRenderImage", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (effect != null) { effect.Invoke(m, new object[] { frame, targetTexture }); return; }
-			}
-			Graphics.Blit(frame, targetTexture, null, 0);
+			MonoBehaviour effect = ImageEffect();
+			if (effect != null) effect.GetType().GetMethod("OnRenderImage", Any).Invoke(effect, new object[] { frame, targetTexture });
+			else Graphics.Blit(frame, targetTexture, null, 0);
+		}
+
+		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+		/// <summary>The first enabled component of this camera with an OnRenderImage, or null.</summary>
+		internal MonoBehaviour ImageEffect()
+		{
+			return GetComponents<MonoBehaviour>().FirstOrDefault(m => m.enabled && m.GetType().GetMethod("OnRenderImage", Any) != null);
 		}
 	}
 
