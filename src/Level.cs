@@ -95,6 +95,20 @@ public class Level : MonoBehaviour
 		MenuMaster.instance.LoadView("Win");
 	}
 
+	void Start()
+	{
+		ApplyCameraView();
+	}
+
+	/// <summary>
+	/// The cockpit camera shows the Cockpit and SeatBirdAero views, the main camera the outside one.
+	/// </summary>
+	protected void ApplyCameraView()
+	{
+		CockpitCamera.SetActive(CameraView != CameraViewType.Chase);
+		MainCamera.SetActive(CameraView == CameraViewType.Chase);
+	}
+
 	protected virtual void FixedUpdate()
 	{
 		if (Master.GameState == eGameState.PLAYING && !Master.Paused)

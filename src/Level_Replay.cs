@@ -73,5 +73,6 @@ public class Level_Replay : Level
 	public override void NextReplayCamera()
 	{
 		CameraView = (CameraViewType)(((int)CameraView + 1) % 3);
+		ApplyCameraView();
 	}
 }

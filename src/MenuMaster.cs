@@ -23,6 +23,8 @@ public class MenuMaster : MonoBehaviour
 
 	protected virtual void Start()
 	{
+		// The indicator started by PlaySceneLevel stops once the level's menu starts.
+		MenuUtils.StopActivityIndicator();
 		if (!string.IsNullOrEmpty(StartView))
 			LoadView(StartView);
 	}

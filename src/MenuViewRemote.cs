@@ -19,6 +19,7 @@ public class MenuViewRemote : MenuView
 	public void Back()
 	{
 		RNetworkManager.instance.RStopClient();
+		CancelInvoke("Home");
 		MenuMaster.instance.LoadView("Settings");
 	}
 

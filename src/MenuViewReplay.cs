@@ -25,6 +25,12 @@ public class MenuViewReplay : MenuView
 		// Every replay starts from index 0; the numbered play buttons pass indices 0 to 4.
 		Level.ActiveLevel.InitReplay(0);
 		Level.ActiveLevel.StartReplay();
+		ShowCameraTitle();
+	}
+
+	void ShowCameraTitle()
+	{
+		CameraTitle.text = Localization.Get("camera_" + Level.ActiveLevel.CameraView);
 	}
 
 	public void Back()
@@ -53,6 +59,7 @@ public class MenuViewReplay : MenuView
 	public void View()
 	{
 		Level.ActiveLevel.NextReplayCamera();
+		ShowCameraTitle();
 	}
 
     public void replay_play1Click()

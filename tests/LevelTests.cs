@@ -273,7 +273,7 @@ public class LevelTests : GameTest
 		Master.RemoteControlled = false;
 		Click(v.BtnNext);
 		F();
-		Eq(("0102", "Start"), (Master.SelectedPlayBox.ID, ActiveView.name));
+		Eq(("0102", "Start", false), (Master.SelectedPlayBox.ID, ActiveView.name, Handheld.activityIndicatorShown));
 	}
 
 	[Fact]
@@ -284,7 +284,7 @@ public class LevelTests : GameTest
 		int n = lv.ReplayFrameCount;
 		Click(Find<UIButton>("Replay"));
 		var v = (MenuViewReplay)ActiveView;
-		True(Master.Replay);
+		Eq((true, "Chase", true, false), (Master.Replay, v.CameraTitle.text, L.MainCamera.activeSelf, L.CockpitCamera.activeSelf));
 		Run(0.19f);
 		Eq(10, lv.replayIndex);
 		InRange(Air.transform.position.z, 1750f, 1751f);
@@ -295,7 +295,7 @@ public class LevelTests : GameTest
 		v.PlayPause();
 		Run(0.2f);
 		v.View();
-		Eq((2 * n / 5 + 1, Level.CameraViewType.Cockpit), (lv.replayIndex, lv.CameraView));
+		Eq((2 * n / 5 + 1, "Cockpit", false, true), (lv.replayIndex, v.CameraTitle.text, L.MainCamera.activeSelf, L.CockpitCamera.activeSelf));
 		v.Back();
 		Eq((false, "Win", 1f), (Master.Replay, ActiveView.name, ((MenuViewWin)ActiveView).SummaryPanel.alpha));
 	}

@@ -47,6 +47,13 @@ public class RemoteTests : GameTest, IDisposable
 		Wait(() => Net.ServerIP != "");
 		Engine.Frame();
 		Assert.Equal("Connected to 127.0.0.1", v.LblText.text);
+		// Back within the second cancels the delayed Home
+		v.Back();
+		Run(1.1f);
+		Assert.Equal("Settings", ActiveView.name);
+		M.LoadView("Remote");
+		Wait(() => Net.ServerIP != "");
+		Engine.Frame();
 		Run(0.9f);
 		Assert.Equal("Remote", ActiveView.name);
 		Run(0.2f);
