@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Base aircraft. While playing, speed follows engine power against drag, where drag is
-/// CoefficienteAerodinamica times speed squared; the aircraft flies along +z.
+/// CoefficienteAerodinamica times speed squared; the aircraft flies along its heading and pitch,
+/// which the rudder and the device tilt steer.
 /// </summary>
 public class Aircraft : MonoBehaviour
 {
@@ -64,7 +65,23 @@ public class Aircraft : MonoBehaviour
 				running++;
 		float power = Power * MaxPower * (goEngineManager.Length == 0 ? 1f : (float)running / goEngineManager.Length);
 
-		Speed = Mathf.Max(0f, Speed + (power - CoefficienteAerodinamica * Speed * Speed) * Time.deltaTime);
-		transform.position += Vector3.forward * Speed * Time.deltaTime;
+		// Rates: full rudder turns 30 degrees a second and each unit of tilt (y) away from the
+		// calibration pitches 45 degrees a second, times SpeedFactorH and SpeedFactorV; below
+		// StallSpeed the aircraft sinks 10 m/s; the vertical engine lifts it up to 20 m/s at full power.
+		InputManager input = InputManager.ActiveInputManager;
+		Vector3 angles = transform.localEulerAngles;
+		angles.y += input.Rudder * 30f * SpeedFactorH * Time.deltaTime;
+		angles.x += (Input.acceleration - input.Calibration).y * 45f * SpeedFactorV * Time.deltaTime;
+		transform.localEulerAngles = angles;
+
+		bool vertical = StateManager.ActiveStateManager.Vertical;
+		Speed = Mathf.Max(0f, Speed + ((vertical ? 0f : power) - CoefficienteAerodinamica * Speed * Speed) * Time.deltaTime);
+		Vector3 position = transform.position + transform.forward * Speed * Time.deltaTime;
+		if (vertical)
+			position.y += power / MaxPower * 20f * Time.deltaTime;
+		if (Speed < StallSpeed)
+			position.y -= 10f * Time.deltaTime;
+		position.y = Mathf.Max(0f, position.y);
+		transform.position = position;
 	}
 }

@@ -80,6 +80,34 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void Controls()
+	{
+		Go("0101");
+		var t = Air.transform;
+		Run(0.1f);
+		Eq(0f, t.position.y);
+		// stalled, right rudder: turns right and sinks
+		Air.Power = 0f;
+		Air.Speed = 50f;
+		At(Air, 0f, 100f, 0f);
+		P.Press("Right Rudder");
+		Run(1);
+		P.Release("Right Rudder");
+		True(t.localEulerAngles.y > 10f && t.position.x > 2f);
+		Equal(90f, t.position.y, 0);
+		// the vertical engine lifts; tilt pitches the nose down into a dive
+		StateManager.ActiveStateManager.Vertical = true;
+		Air.Power = 1f;
+		Run(1);
+		Equal(100f, t.position.y, 0);
+		StateManager.ActiveStateManager.Vertical = false;
+		Air.Speed = 100f;
+		Input.acceleration = InputManager.ActiveInputManager.Calibration + Vector3.up;
+		Run(0.5f);
+		True(t.localEulerAngles.x > 20f && t.position.y < 95f);
+	}
+
+	[Fact]
 	public void Engines()
 	{
 		Go("0101");

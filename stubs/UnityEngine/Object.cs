@@ -296,6 +296,16 @@ namespace UnityEngine
 			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
 		}
 
+		/// <summary>The direction the local rotation points +z to (pitch x, then heading y).</summary>
+		public Vector3 forward
+		{
+			get
+			{
+				float x = localEulerAngles.x * Mathf.Deg2Rad, y = localEulerAngles.y * Mathf.Deg2Rad;
+				return new Vector3(Mathf.Sin(y) * Mathf.Cos(x), -Mathf.Sin(x), Mathf.Cos(y) * Mathf.Cos(x));
+			}
+		}
+
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 }
