@@ -1,7 +1,9 @@
 // The start: runs the frame loop from the first scene through the menu into a level and back, pressing what a player would press and printing what the views show.
+// With "server" or "remote" (and a port), it plays one of two devices in remote play instead.
 using System;
 using System.Linq;
 using System.Net;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -27,10 +29,65 @@ static class Program
 			Console.WriteLine("   " + label.name + ": " + label.text.Replace("\n", " / "));
 	}
 
-	static void Main()
+	static MenuView View { get { return MenuMaster.instance.ActiveMenuView; } }
+	static bool In(string view) { return View != null && View.name == view; }
+
+	static MenuView shown;
+
+	/// <summary>Runs frames at about ten times real speed, so the other device keeps up, and shows each view that opens, until the condition holds.</summary>
+	static void Live(Func<bool> until)
+	{
+		for (DateTime end = DateTime.Now.AddMinutes(1); !until(); Thread.Sleep(2))
+		{
+			if (DateTime.Now > end) throw new TimeoutException();
+			Engine.Frame(0.02f);
+			if (View != shown && View != null) Show((shown = View).gameObject);
+		}
+	}
+
+	/// <summary>The server flies a mission while the remote follows it, pauses, and drives its result and replay back to the menu.</summary>
+	static void RemotePlay(bool server)
+	{
+		SceneManager.LoadScene("menu");
+		Engine.Frame();
+		MenuMaster.instance.LoadView(server ? "Server" : "Remote");
+		if (server)
+		{
+			Live(() => Master.RemoteControlled);
+			Master.SelectedPlayBox = PlayBox.PlayBoxes.First(b => b.ID == "0301");
+			MenuMaster.PlaySceneLevel(Master.SelectedPlayBox.sceneName);
+			Live(() => In("Start"));
+			Press("Go");
+			Live(() => Application.loadedLevelName == "menu");
+			return;
+		}
+		Live(() => In("StartRemote"));
+		Press("Go");
+		Console.WriteLine("> press Escape");
+		Input.PressKey(KeyCode.Escape);
+		float time = 0f;
+		Live(() => (time = StateManager.ActiveStateManager.LevelTime) > 2f);
+		Console.WriteLine(string.Format("== paused: {0}, time scale {1}, the server's level time {2:0.0} s", Master.Paused, Time.timeScale, time));
+		Press("Resume");
+		Live(() => In("WinRemote"));
+		Press("Replay");
+		Live(() => In("ReplayRemote"));
+		Press("Back");
+		Live(() => In("WinRemote"));
+		Press("Home");
+		Live(() => Application.loadedLevelName == "menu");
+	}
+
+	static void Main(string[] args)
 	{
 		Scenes.Register();
 		RNetworkManager.DiscoveryAddress = IPAddress.Loopback.ToString();
+		if (args.Length > 0)
+		{
+			if (args.Length > 1) RNetworkManager.Port = int.Parse(args[1]);
+			RemotePlay(args[0] == "server");
+			return;
+		}
 		SceneManager.LoadScene("config");
 		Run(1f);
 		Show(GameObject.Find("RemoteConfig"));

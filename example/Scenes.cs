@@ -301,12 +301,20 @@ public static class Scenes
 		replay.BtnRecStart = new GameObject("RecStart");
 		replay.BtnRecStop = new GameObject("RecStop");
 
-		View<MenuViewStartRemote>(master, "StartRemote").Background = Add<UITexture>(master.transform.Find("StartRemote"), "Background");
+		var startRemote = View<MenuViewStartRemote>(master, "StartRemote");
+		startRemote.Background = Add<UITexture>(startRemote, "Background");
+		Button(startRemote, "Go", startRemote.StartLevel);
 		var pause = View<MenuViewPauseRemote>(master, "PauseRemote");
 		pause.Background = Add<UITexture>(pause, "Background");
 		pause.GoRestart = Button(pause, "Restart", pause.Restart);
-		View<MenuViewWinRemote>(master, "WinRemote").Background = Add<UITexture>(master.transform.Find("WinRemote"), "Background");
-		View<MenuViewReplayRemote>(master, "ReplayRemote").Background = Add<UITexture>(master.transform.Find("ReplayRemote"), "Background");
+		Button(pause, "Resume", () => { pause.Resume(); master.Back(); });
+		var winRemote = View<MenuViewWinRemote>(master, "WinRemote");
+		winRemote.Background = Add<UITexture>(winRemote, "Background");
+		Button(winRemote, "Home", winRemote.Home);
+		Button(winRemote, "Replay", winRemote.Replay);
+		var replayRemote = View<MenuViewReplayRemote>(master, "ReplayRemote");
+		replayRemote.Background = Add<UITexture>(replayRemote, "Background");
+		Button(replayRemote, "Back", replayRemote.Back);
 	}
 
 	static MenuWeatherManager Weather(Component parent)

@@ -25,8 +25,9 @@ public class MenuMaster : MonoBehaviour
 	{
 		// The indicator started by PlaySceneLevel stops once the level's menu starts.
 		MenuUtils.StopActivityIndicator();
+		// A remote client's level (on a device that does not serve) opens its remote start view.
 		if (!string.IsNullOrEmpty(StartView))
-			LoadView(StartView);
+			LoadView(NetworkMain.IsClient && !NetworkMain.IsServer ? StartView + "Remote" : StartView);
 	}
 
 	public void LoadView(string name)
@@ -40,6 +41,8 @@ public class MenuMaster : MonoBehaviour
 		}
 		ActiveMenuView = view;
 		view.InitView();
+		if (NetworkMain.IsServer)
+			RNetworkManager.instance.LoadViewClient(name);
 	}
 
 	public void Back()

@@ -32,4 +32,17 @@ public class MenuViewStartRemote : MenuView {
 		}
 
 	}
+
+	/// <summary>
+	/// Once started, the device's back key pauses the level and opens the remote pause.
+	/// </summary>
+	void Update()
+	{
+		if (started && Input.GetKeyDown(KeyCode.Escape))
+		{
+			Master.Paused = true;
+			Time.timeScale = 0f;
+			MenuMaster.instance.LoadView("PauseRemote");
+		}
+	}
 }

@@ -1,16 +1,20 @@
 using UnityEngine;
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Remote control of a game by a second device. The server answers discovery (UDP) and takes one
 /// remote (TCP) on Port; the client finds it by asking DiscoveryAddress, connects and sends its
-/// commands one line each, which the server carries out on its own views.
+/// commands one line each, which the server carries out on its own views. The server tells its
+/// client, the same way, each scene it loads, each view it opens and its level time while it
+/// plays; the client follows.
 /// </summary>
 public class RNetworkManager : MonoBehaviour
 {
@@ -31,12 +35,15 @@ public class RNetworkManager : MonoBehaviour
 	TcpClient remote;
 	TcpClient connection;
 	StreamWriter writer;
+	StreamWriter toClient;
+	float nextLevelTime;
 	volatile Thread search;
 	readonly ConcurrentQueue<Action> mainThread = new ConcurrentQueue<Action>();
 
 	void Awake()
 	{
 		instance = this;
+		SceneManager.sceneLoaded += (scene, mode) => Tell("Scene " + scene.name + " " + (Master.SelectedPlayBox == null ? string.Empty : Master.SelectedPlayBox.ID));
 	}
 
 	void Update()
@@ -44,6 +51,11 @@ public class RNetworkManager : MonoBehaviour
 		Action action;
 		while (mainThread.TryDequeue(out action))
 			action();
+		if (Master.GameState == eGameState.PLAYING && Time.time >= nextLevelTime)
+		{
+			nextLevelTime = Time.time + 1f;
+			Tell("Time " + Level.ActiveLevel.LevelTime.ToString(CultureInfo.InvariantCulture));
+		}
 	}
 
 	public void RStartServer()
@@ -85,7 +97,8 @@ public class RNetworkManager : MonoBehaviour
 				TcpClient client = server.AcceptTcpClient();
 				remote = client;
 				string ip = ((IPEndPoint)client.Client.RemoteEndPoint).Address.ToString();
-				mainThread.Enqueue(() => { clientIP = ip; Master.RemoteControlled = true; });
+				StreamWriter tell = new StreamWriter(client.GetStream()) { AutoFlush = true };
+				mainThread.Enqueue(() => { clientIP = ip; Master.RemoteControlled = true; toClient = tell; });
 				try
 				{
 					StreamReader reader = new StreamReader(client.GetStream());
@@ -100,7 +113,7 @@ public class RNetworkManager : MonoBehaviour
 				{
 					// The remote went away.
 				}
-				mainThread.Enqueue(() => { clientIP = string.Empty; Master.RemoteControlled = false; });
+				mainThread.Enqueue(() => { clientIP = string.Empty; Master.RemoteControlled = false; toClient = null; });
 			}
 		}
 		catch (Exception)
@@ -126,11 +139,60 @@ public class RNetworkManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Server: one line to the connected client, if any.
+	/// </summary>
+	void Tell(string message)
+	{
+		try
+		{
+			if (toClient != null)
+				toClient.WriteLine(message);
+		}
+		catch (IOException)
+		{
+			// The remote went away.
+		}
+	}
+
+	public void LoadViewClient(string view)
+	{
+		Tell("View " + view);
+	}
+
+	/// <summary>
+	/// Client: follows the server into its scene with its play box, opens the remote variant of
+	/// each view it opens, and takes its level time. A device that serves follows no one.
+	/// </summary>
+	void Follow(string message)
+	{
+		if (NetworkMain.IsServer)
+			return;
+		string[] part = message.Split(' ');
+		switch (part[0])
+		{
+		case "Scene":
+			Master.SelectedPlayBox = PlayBox.PlayBoxes.Find(b => b.ID == part[2]);
+			if (Application.loadedLevelName != part[1])
+				MenuMaster.PlaySceneLevel(part[1]);
+			break;
+		case "View":
+			if (MenuMaster.instance.transform.Find(part[1] + "Remote") != null)
+				MenuMaster.instance.LoadView(part[1] + "Remote");
+			break;
+		case "Time":
+			if (Level.ActiveLevel != null)
+				Level.ActiveLevel.LevelTime = float.Parse(part[1], CultureInfo.InvariantCulture);
+			break;
+		}
+	}
+
 	public void RCloseServer()
 	{
 		NetworkMain.IsServer = false;
 		Master.RemoteControlled = false;
 		clientIP = string.Empty;
+		toClient = null;
 		if (listener != null) listener.Stop();
 		if (discovery != null) discovery.Close();
 		if (remote != null) remote.Close();
@@ -169,6 +231,7 @@ public class RNetworkManager : MonoBehaviour
 					writer = new StreamWriter(client.GetStream()) { AutoFlush = true };
 					string ip = from.Address.ToString();
 					mainThread.Enqueue(() => ServerIP = ip);
+					Listen(client);
 					return;
 				}
 				catch (SocketException)
@@ -180,6 +243,27 @@ public class RNetworkManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Client: queues each line the server tells until the connection closes.
+	/// </summary>
+	void Listen(TcpClient client)
+	{
+		try
+		{
+			StreamReader reader = new StreamReader(client.GetStream());
+			string line;
+			while ((line = reader.ReadLine()) != null)
+			{
+				string message = line;
+				mainThread.Enqueue(() => { if (connection == client) Follow(message); });
+			}
+		}
+		catch (Exception)
+		{
+			// Closed by RStopClient, or the server went away.
+		}
+	}
+
 	public void RStopClient()
 	{
 		search = null;
@@ -187,6 +271,7 @@ public class RNetworkManager : MonoBehaviour
 		ServerIP = string.Empty;
 		writer = null;
 		if (connection != null) connection.Close();
+		connection = null;
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -12,7 +13,8 @@ public class RemoteTests : GameTest, IDisposable
 	static Vector3 Calibration => InputManager.ActiveInputManager.Calibration;
 	static T Open<T>(string name) where T : MenuView { M.LoadView(name); return (T)ActiveView; }
 	static void Pump(int n, Func<bool> c) { for (int i = 0; i < n && !c(); i++) { Engine.Frame(); Thread.Sleep(10); } }
-	static void Wait(Func<bool> c) { Pump(500, c); Assert.True(c()); }
+	static void Wait(Func<bool> c) { Pump(1500, c); Assert.True(c()); }
+	static void Press(string button) { Click(ActiveView.transform.Find(button)); }
 	static void Port(int p) { RNetworkManager.Port = 47300 + p; RNetworkManager.DiscoveryAddress = "127.0.0.1"; }
 	static void Connect(int p) { Port(p); Net.RStartServer(); Net.RStartClient(); Wait(() => Net.ServerIP != "" && Master.RemoteControlled); }
 	public void Dispose() { Net.RCloseServer(); Net.RStopClient(); }
@@ -83,6 +85,36 @@ public class RemoteTests : GameTest, IDisposable
 		var m = M;
 		Net.LoadNetworkMenuServer();
 		Wait(() => M != m);
+	}
+
+	// The example plays the server in a second process; this one follows it.
+	[Fact]
+	public void ClientFollowsServer()
+	{
+		Port(7);
+		var server = Process.Start(new ProcessStartInfo("dotnet", typeof(Scenes).Assembly.Location + " server " + RNetworkManager.Port) { RedirectStandardOutput = true });
+		var output = server.StandardOutput.ReadToEndAsync();
+		try
+		{
+			M.LoadView("Remote");
+			Wait(() => ActiveView is MenuViewStartRemote && Master.SelectedPlayBox.ID == "0301");
+			Press("Go");
+			Input.PressKey(KeyCode.Escape);
+			Engine.Frame();
+			Assert.Equal(("PauseRemote", true, 0f), (ActiveView.name, Master.Paused, Time.timeScale));
+			float t = StateManager.ActiveStateManager.LevelTime;
+			Wait(() => StateManager.ActiveStateManager.LevelTime > t);
+			Press("Resume");
+			Wait(() => ActiveView is MenuViewWinRemote);
+			Press("Replay");
+			Wait(() => ActiveView is MenuViewReplayRemote);
+			Press("Back");
+			Wait(() => ActiveView is MenuViewWinRemote);
+			Press("Home");
+			Assert.True(server.WaitForExit(10000));
+			Assert.Contains("scene3: Replay", output.Result);
+		}
+		finally { if (!server.HasExited) server.Kill(); }
 	}
 
 	[Fact]
