@@ -67,7 +67,8 @@ public class Aircraft : MonoBehaviour
 
 		// Rates: full rudder turns 30 degrees a second and each unit of tilt (y) away from the
 		// calibration pitches 45 degrees a second, times SpeedFactorH and SpeedFactorV; below
-		// StallSpeed the aircraft sinks 10 m/s; the vertical engine lifts it up to 20 m/s at full power.
+		// StallSpeed the aircraft sinks 10 m/s; the vertical engine turns the power into lift instead
+		// of thrust, up to 20 m/s at full power.
 		InputManager input = InputManager.ActiveInputManager;
 		Vector3 angles = transform.localEulerAngles;
 		angles.y += input.Rudder * 30f * SpeedFactorH * Time.deltaTime;
