@@ -89,7 +89,8 @@ static class Program
 			return;
 		}
 		SceneManager.LoadScene("config");
-		Run(1f);
+		// The config arrives on another thread: frames run about real time until the privacy dialog shows.
+		while (GameObject.Find("Accept") == null) { Thread.Sleep(10); Engine.Frame(0.02f); }
 		Show(GameObject.Find("RemoteConfig"));
 		Press("Accept");
 		Run(1f);

@@ -247,11 +247,7 @@ public static class Scenes
 		master.gameObject.AddComponent<UIRoot>();
 		var start = View<MenuViewStart>(master, "Start");
 		start.Background = Add<UITexture>(start, "Background");
-		var inGameBlur = start.Background.gameObject.AddComponent<ScreenBlurInGame>();
-		inGameBlur.enabled = false;
-		inGameBlur.sourceCamera = level.MainCamera.GetComponent<Camera>();
-		inGameBlur.AtEndTargetObject = start.gameObject;
-		inGameBlur.AtEndTargetMessage = "endblur";
+		Blur(start.Background, level, start).enabled = false;
 		start.Settings = new GameObject("Settings");
 		start.Settings.transform.parent = start.transform;
 		start.Settings1 = new GameObject("Settings1");
@@ -303,6 +299,7 @@ public static class Scenes
 
 		var startRemote = View<MenuViewStartRemote>(master, "StartRemote");
 		startRemote.Background = Add<UITexture>(startRemote, "Background");
+		Blur(startRemote.Background, level, startRemote);
 		Button(startRemote, "Go", startRemote.StartLevel);
 		var pause = View<MenuViewPauseRemote>(master, "PauseRemote");
 		pause.Background = Add<UITexture>(pause, "Background");
@@ -315,6 +312,16 @@ public static class Scenes
 		var replayRemote = View<MenuViewReplayRemote>(master, "ReplayRemote");
 		replayRemote.Background = Add<UITexture>(replayRemote, "Background");
 		Button(replayRemote, "Back", replayRemote.Back);
+	}
+
+	/// <summary>The briefing's background blurs the level's main camera and tells its view "endblur".</summary>
+	static ScreenBlurInGame Blur(UITexture background, Level level, MenuView view)
+	{
+		var blur = background.gameObject.AddComponent<ScreenBlurInGame>();
+		blur.sourceCamera = level.MainCamera.GetComponent<Camera>();
+		blur.AtEndTargetObject = view.gameObject;
+		blur.AtEndTargetMessage = "endblur";
+		return blur;
 	}
 
 	static MenuWeatherManager Weather(Component parent)

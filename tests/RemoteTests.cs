@@ -97,15 +97,22 @@ public class RemoteTests : GameTest, IDisposable
 		try
 		{
 			M.LoadView("Remote");
+			Master.LoadingTexture = null;
 			Wait(() => ActiveView is MenuViewStartRemote && Master.SelectedPlayBox.ID == "0301");
+			// the briefing's blur leaves the level image for the remote views' background
+			var blurred = ((MenuViewStartRemote)ActiveView).Background;
+			Wait(() => Master.LoadingTexture != null);
+			Assert.Same(blurred.mainTexture, Master.LoadingTexture);
 			Press("Go");
 			Input.PressKey(KeyCode.Escape);
 			Engine.Frame();
 			Assert.Equal(("PauseRemote", true, 0f), (ActiveView.name, Master.Paused, Time.timeScale));
+			Assert.Same(Master.LoadingTexture, ((MenuViewPauseRemote)ActiveView).Background.mainTexture);
 			float t = StateManager.ActiveStateManager.LevelTime;
 			Wait(() => StateManager.ActiveStateManager.LevelTime > t);
 			Press("Resume");
 			Wait(() => ActiveView is MenuViewWinRemote);
+			Assert.Same(blurred.mainTexture, ((MenuViewWinRemote)ActiveView).Background.mainTexture);
 			Press("Replay");
 			Wait(() => ActiveView is MenuViewReplayRemote);
 			Press("Back");
