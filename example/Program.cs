@@ -61,13 +61,14 @@ static class Program
 			Live(() => Application.loadedLevelName == "menu");
 			return;
 		}
-		Live(() => In("StartRemote"));
+		Live(() => In("StartRemote") && Master.LoadingTexture != null);
 		Press("Go");
 		Console.WriteLine("> press Escape");
 		Input.PressKey(KeyCode.Escape);
 		float time = 0f;
 		Live(() => (time = StateManager.ActiveStateManager.LevelTime) > 2f);
-		Console.WriteLine(string.Format("== paused: {0}, time scale {1}, the server's level time {2:0.0} s", Master.Paused, Time.timeScale, time));
+		Texture background = ((MenuViewPauseRemote)View).Background.mainTexture;
+		Console.WriteLine(string.Format("== paused: {0}, time scale {1}, the server's level time {2:0.0} s, background: {3}", Master.Paused, Time.timeScale, time, background == Master.LoadingTexture ? "the briefing's blur" : "none"));
 		Press("Resume");
 		Live(() => In("WinRemote"));
 		Press("Replay");
