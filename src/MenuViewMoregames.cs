@@ -34,8 +34,8 @@ public class MenuViewMoregames : MenuView
 			AppVersion.Platforms platform = CyvavanApps.GetCurrentPlatform();
 			foreach(App app in apps.Apps)
 			{
-				// Skips this game itself and any app whose installed state is Not.
-				if(app == CyvavanApps.GetThisApp() || app.IsInstalled() == App.InstalledState.Not)
+				// Skips this game itself and any app that is already installed.
+				if(app == CyvavanApps.GetThisApp() || app.IsInstalled() == App.InstalledState.Installed)
 					continue;
 				
 				AppVersion version = null;

@@ -148,14 +148,14 @@ public class MenuViewStart : MenuView {
 		if (!started)
 		{
 			started = true;
-			// In tutorials the control mode setting is left untouched, because its slider is
-			// hidden and was never initialised.
+			// In tutorials the control mode settings are left untouched, because their sliders are
+			// hidden and were never initialised.
 			if (!Level.ActiveLevel.IsTutorial)
 			{
 				Master.ControlModeFull = SldControls.value == 1f;
-			}
 
-			Master.ControlModeSimulation = SldMode.value == 1f;
+				Master.ControlModeSimulation = SldMode.value == 1f;
+			}
 
 			// Calibration is taken before the mission starts, and input is resumed only after
 			// that.

@@ -44,8 +44,9 @@ public class StoreBox : MonoBehaviour {
 	/// so an unknown ID leaves the box unchanged.
 	/// </summary>
 	public void LoadItem (string _ID) {
-		si = Master.StoreItems.FirstOrDefault (a => a.ID == _ID);
-		if (si != null) {
+		StoreItem item = Master.StoreItems.FirstOrDefault (a => a.ID == _ID);
+		if (item != null) {
+			si = item;
 			ID = _ID;
 			TexIcon.mainTexture = Resources.Load (string.Format ("Store/{0}",ID)) as Texture2D;
 			LblTitle.text = Localization.Get (si.ProductID);

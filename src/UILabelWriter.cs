@@ -57,7 +57,8 @@ public class UILabelWriter : MonoBehaviour {
 		if (animation) {			
 			float perir = Mathf.Clamp01((Time.realtimeSinceStartup-timeStart)/timeToAnimate);
 			if (perir < 1) {
-				if (perir> 5 && !alreadyWrapped && wrapPrevent) {
+				if (perir> 0 && !alreadyWrapped && wrapPrevent) {
+					alreadyWrapped = true;
 					Debug.Log (string.Format ("Wrap Text:{0} - {1}",label.gameObject.name,label.gameObject.activeInHierarchy));
 					string another;
 					label.Wrap (text, out another);

@@ -249,8 +249,9 @@ public class LevelTests : GameTest
 		var v = Go("0401");
 		Eq("[FFFFFF]06: [b]300[/b] pts\n[FFFFFF]05: [b]5[/b] pts\n[FFFFFF]04: [b]4[/b] pts\n[FFFFFF]03: [b]3[/b] pts\n[FFFFFF]02: [b]2[/b] pts\n", v.LblText1.text);
 		Eq("01: [b]1[/b] pts\n", v.LblText2.text);
+		Master.ControlModeSimulation = true;
 		False(Go("0101").Settings.activeSelf);
-		True(Master.ControlModeFull);
+		True(Master.ControlModeFull && Master.ControlModeSimulation);
 		Master.RemoteControlled = true;
 		Master.WeatherEngine = "fixed";
 		Master.Aircraft = "RAFALE";
