@@ -23,9 +23,8 @@ public class UILabelWriter : MonoBehaviour {
 	}
 
 	void Start () {
-		string t = text;
 		if (wrapPrevent)
-			label.Wrap (t, out text);
+			label.Wrap (text, out text);
 	}
 	
 	void OnEnable () {
@@ -39,7 +38,7 @@ public class UILabelWriter : MonoBehaviour {
 		
 		text = _text;
 		// Duration grows with length, e.g. 80 characters take 2 s.
-		timeToAnimate = (float)text.Length/(float)charPerSecond;
+		timeToAnimate = (float)text.Length/charPerSecond;
 
 		// Empty text is set directly, which also avoids dividing by a zero duration in Update.
 		if (animate && text.Length > 0) {
@@ -55,24 +54,22 @@ public class UILabelWriter : MonoBehaviour {
 	// ANIMATION
 	void Update () {
 		if (animation) {			
-			float perir = Mathf.Clamp01((Time.realtimeSinceStartup-timeStart)/timeToAnimate);
-			if (perir < 1) {
-				if (perir> 0 && !alreadyWrapped && wrapPrevent) {
+			float progress = Mathf.Clamp01((Time.realtimeSinceStartup-timeStart)/timeToAnimate);
+			if (progress < 1) {
+				if (progress> 0 && !alreadyWrapped && wrapPrevent) {
 					alreadyWrapped = true;
 					Debug.Log (string.Format ("Wrap Text:{0} - {1}",label.gameObject.name,label.gameObject.activeInHierarchy));
-					string another;
-					label.Wrap (text, out another);
-					text = another;
+					label.Wrap (text, out text);
 				}
-				int pos = (int)((float)text.Length * perir);
+				int pos = (int)(text.Length * progress);
 				string modifiedTxt = text.Substring (0, pos);
 				// An unclosed '[' means the cut falls inside an NGUI markup tag, so the shown text
 				// is extended to the closing ']' to keep the tag intact.
 				int left = modifiedTxt.Count (a => a == '[');
 				int right = modifiedTxt.Count (a => a == ']');
 				if (right < left) {
-					int percentIndex = text.IndexOf (']', pos);
-					modifiedTxt = text.Substring (0, percentIndex + 1);
+					int closeIndex = text.IndexOf (']', pos);
+					modifiedTxt = text.Substring (0, closeIndex + 1);
 				}
 				label.text = modifiedTxt;
 			}
