@@ -98,10 +98,10 @@ public class MenuViewReplay : MenuView
 		if(!NetworkMain.IsClient)
 		{
 			// Visible width in UIRoot units, using the screen aspect ratio and the root scale.
-			float scrollWidth = 1f / mRoot.transform.localScale.x * 2f * (float)Screen.width / (float)Screen.height;
+			float scrollWidth = 1f / mRoot.transform.localScale.x * 2f * Screen.width / Screen.height;
 
 			// Fraction of the replay played; this cast assumes the active level is a Level_Replay.
-			float percent = (float)((Level_Replay)Level.ActiveLevel).replayIndex / (float)((Level_Replay)Level.ActiveLevel).ReplayFrameCount;
+			float percent = (float)((Level_Replay)Level.ActiveLevel).replayIndex / ((Level_Replay)Level.ActiveLevel).ReplayFrameCount;
 			// The thumb is kept 24 units in from each edge, so it travels scrollWidth minus 48.
 			// Example: with width 1000 and percent 0.5, x is -500 + 24 + 952 * 0.5 = 0.
 			ThumbReplay.localPosition = new Vector3(

@@ -44,7 +44,7 @@ public class RankItem : MonoBehaviour {
 
 
 			// The stored value is divided by 1000, so 12345 shows as "12.345 nm/min.".
-			LblRankText.setText(string.Format(Master.AppCulture, "{0:#,##0.000} nm/min. - {1}",(float)scoreData.value/1000f, userName),true);
+			LblRankText.setText(string.Format(Master.AppCulture, "{0:#,##0.000} nm/min. - {1}",scoreData.value/1000f, userName),true);
 
 
 		}
