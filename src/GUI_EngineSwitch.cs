@@ -3,9 +3,6 @@ using UnityEngine;
 public class GUI_EngineSwitch : MonoBehaviour
 {
 	public int engineIndex = 1;
-	public GUI_EngineSwitch()
-	{
-	}
 	
 	private void OnSwitch (bool value)
 	{

@@ -8,10 +8,6 @@ public class GUI_Radar_NGUI : MonoBehaviour
     private int playerId;
     private Player player;
 
-    public GUI_Radar_NGUI ()
-	{
-	}
-
     private void Awake()
     {
         // playerId is never assigned, so this always uses player 0.

@@ -8,10 +8,6 @@ public class GUI_Vertical_NGUI : MonoBehaviour
     private int playerId;
     private Player player;
 
-    public GUI_Vertical_NGUI ()
-	{
-	}
-
     private void Awake()
     {
         player = ReInput.players.GetPlayer(playerId);
