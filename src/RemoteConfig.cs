@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
 public class RemoteConfig : MonoBehaviour {
@@ -221,6 +220,4 @@ public class RemoteConfig : MonoBehaviour {
  public UILabel titleLabel;
  public UILabel linkLabel;
  public UILabel acceptLabel;
-
- static Dictionary<string, int> apt;
 }
