@@ -84,16 +84,16 @@ public class GUITargetMark : MonoBehaviour {
 				// Ground targets within OnDistance get no edge arrow; air targets always get one.
 				if (targetTag.IsAirTarget || (Level.ActiveLevel.ActiveAircraft.transform.position - targetTag.transform.position).magnitude > targetTag.OnDistance) {
 					// Target not on screen
-					var tT = new Vector2((screenPos.x - 0.5f), (screenPos.y - 0.5f));
+					var offset = new Vector2((screenPos.x - 0.5f), (screenPos.y - 0.5f));
 
 					// angle of the rotation
 					float fAngle;
 
 					// get angle based on quadrant
 					if (screenPos.z > 0f)
-						fAngle = Mathf.Atan2(tT.x, tT.y) - 90 * Mathf.Deg2Rad;
+						fAngle = Mathf.Atan2(offset.x, offset.y) - 90 * Mathf.Deg2Rad;
 					else
-						fAngle = Mathf.Atan2(tT.x, tT.y) + 90 * Mathf.Deg2Rad;
+						fAngle = Mathf.Atan2(offset.x, offset.y) + 90 * Mathf.Deg2Rad;
 
 					float cos = Mathf.Cos(fAngle);
 					float sin = Mathf.Sin(fAngle);

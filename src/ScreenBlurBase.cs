@@ -54,9 +54,9 @@ public class ScreenBlurBase : MonoBehaviour {
 		float start = Time.realtimeSinceStartup;
 		// Integer division truncates first: a width of 1080 gives 1080/16=67, times 2 is 134.
 		int width = Screen.width / 16 * 2;
-		int heigt = Screen.height / 16 * 2;
-		var rd = new RenderTexture(width, heigt, 24);
-		Texture2D captured = new Texture2D(width, heigt, TextureFormat.RGB24, false);
+		int height = Screen.height / 16 * 2;
+		var rd = new RenderTexture(width, height, 24);
+		Texture2D captured = new Texture2D(width, height, TextureFormat.RGB24, false);
 		captured.filterMode = FilterMode.Trilinear;
 
 
@@ -69,7 +69,7 @@ public class ScreenBlurBase : MonoBehaviour {
 
 
 		RenderTexture.active = rd;
-		captured.ReadPixels(new Rect(0, 0, width, heigt), 0, 0);
+		captured.ReadPixels(new Rect(0, 0, width, height), 0, 0);
 
 		captured.Apply();
 		sourceCamera.targetTexture = null;
@@ -87,7 +87,7 @@ public class ScreenBlurBase : MonoBehaviour {
 		{
 			pos = 0;
 			// Edge rows and columns are skipped so the neighbour reads stay inside the array.
-			for (var x = 1; x < heigt - 1; x++) {
+			for (var x = 1; x < height - 1; x++) {
 				pos += width;
 				for (var y = pos + 1; y < pos + width - 1; y++) 
 				{

@@ -20,9 +20,9 @@ public class ScreenBlurInGame : ScreenBlurBase {
 	protected override IEnumerator blurEffect()
 	{
 		int width = Screen.width / 16 * 2;
-		int heigt = Screen.height / 16 * 2;
+		int height = Screen.height / 16 * 2;
 		
-		Texture2D captured = new Texture2D(width, heigt, TextureFormat.RGB24, false);
+		Texture2D captured = new Texture2D(width, height, TextureFormat.RGB24, false);
 		captured.filterMode = FilterMode.Trilinear;
 		
 		
@@ -34,7 +34,7 @@ public class ScreenBlurInGame : ScreenBlurBase {
 		
 		
 		// Only the first row is ever written, once per loop pass.
-		for (var x = 1; x < heigt; x++) {
+		for (var x = 1; x < height; x++) {
 			for (var y = 0; y < width; y++) 
 			{
 				colors[y] = Color.black;
